@@ -77,9 +77,6 @@ public class BuildSystem : MonoBehaviour
 
                     silikObje_Zemin.gameObject.SetActive(false);
                     AudioManager.Instance.PlaySound(AudioManager.Instance.camp,1f);
-                    // Null unless the placed prefab carries a campfire, in which case sleeping
-                    // leaves fire time alone.
-                    campfire = mainObj.GetComponent<campfire>();
                 }
             }
         }
@@ -104,6 +101,7 @@ public class BuildSystem : MonoBehaviour
     IEnumerator sleepTime()
     {
         yield return new WaitForSeconds(3);
+        campfire = FindObjectOfType<campfire>();
         if (campfire != null)
         {
             // Each hour slept burns 60 units of fire time, clamped at 0. For example, 4 hours
