@@ -119,4 +119,14 @@ public class RuleTests : GameTest
         Assert.Null(Host.Find("SleepingBag(Clone)"));
         Assert.True(Active("BedPreview(Clone)"));
     }
+
+    [Fact]
+    public void SprintingDuringTheGunLockKeepsTheLock()
+    {
+        Play("equip HuntingRifle", "axis Vertical 1", "wait 0.2");
+        Press("attack");
+        Play("press sprint", "wait 0.5", "release sprint", "wait 1.5");
+        Press("attack");
+        Assert.Equal(3f, Player.ammoRifle);
+    }
 }

@@ -200,8 +200,6 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) => Host.coroutines.Remove(routine);
 
-        public void StopAllCoroutines() => Host.coroutines.RemoveAll(c => c.owner == this);
-
         public static void print(object message) => Host.Say(message?.ToString());
     }
 

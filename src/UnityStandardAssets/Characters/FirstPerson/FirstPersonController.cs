@@ -75,6 +75,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
         [SerializeField] private FOVKick m_FovKick = new FOVKick();
         [SerializeField] private CurveControlledBob m_HeadBob = new CurveControlledBob();
         [SerializeField] private LerpControlledBob m_JumpBob = new LerpControlledBob();
+        private Coroutine m_FovKickRoutine;
         private Camera m_Camera;
         private bool m_Jump;
         private float m_YRotation;
@@ -865,12 +866,11 @@ namespace UnityStandardAssets.Characters.FirstPerson
             // only if the player is going to a run, is running and the fovkick is to be used
             if (m_IsWalking != waswalking && m_UseFovKick && m_CharacterController.velocity.sqrMagnitude > 0)
             {
-                // StopAllCoroutines stops every coroutine this component started, not just the FOV
-                // kick. That includes HIT_CLOSER, ADDED_SHOTGUN_AMMO, IRON_SPEAR and the landing
-                // jump bob, so changing between walk and run while moving ends any of them still
-                // waiting.
-                StopAllCoroutines();
-                StartCoroutine(!m_IsWalking ? m_FovKick.FOVKickUp() : m_FovKick.FOVKickDown());
+                if (m_FovKickRoutine != null)
+                {
+                    StopCoroutine(m_FovKickRoutine);
+                }
+                m_FovKickRoutine = StartCoroutine(!m_IsWalking ? m_FovKick.FOVKickUp() : m_FovKick.FOVKickDown());
             }
         }
 
