@@ -71,7 +71,7 @@ public class Bear : MonoBehaviour {
     private bool bearDead;
     void Start()
     {
-        bearDead = false;
+        bearDead = GetComponent<Animal>().dead;
         raundCounter = 0;
         mistakeCount = 0;
         fight = attacked = false;
@@ -90,10 +90,11 @@ public class Bear : MonoBehaviour {
         leftArrow.SetActive(false);
         downArrow.SetActive(false);
         vignette.chromaticAberration = 0;
+        vignette.blur = 0;
         healthSlider.maxValue = myAnimal.MaxHealth;
         healthSlider.minValue = 0;
         healthSlider.value = myAnimal.currentHealth;
-        endGamePanel.SetActive(false);
+        endGamePanel.SetActive(bearDead);
     }
     void Update()
     {

@@ -26,8 +26,8 @@ public class Items : MonoBehaviour
         if (CnControls.CnInputManager.GetButtonDown("take"))
         {
             // taked blocks a second pickup during the 0.6 s before ADDPACKAGE destroys the item.
-            // The name check ties the pickup to the ray target.
-            if (!taked && distance < 2.6f && pRay.hit.transform.name == transform.name)
+            // The transform check ties the pickup to the ray target.
+            if (!taked && distance < 2.6f && pRay.hit.transform == transform)
             {
                 handAnim.SetTrigger("take");
                 taked = true;

@@ -5,8 +5,8 @@ public class Obj : MonoBehaviour
     public string NAME;
     void Start()
     {
-        // campfire and Items identify their target by name, so objects sharing NAME are
-        // indistinguishable to them.
+        // campfire identifies its target by name, so objects sharing NAME are
+        // indistinguishable to it.
         gameObject.name = NAME;
     }
 

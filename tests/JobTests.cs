@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
 using Xunit;
 
 /// <summary>
@@ -76,6 +77,7 @@ public class JobTests : GameTest
         Play("wait 1");
         Assert.Contains("hidden: MuzzleFlash(Clone)", Printed);
         Player.ammoAssault = 0f;
+        Press("reload");
         Press("reload");
         Assert.Equal(1f, Player.ammoAssaultMagazine);
         Play("wait 3");
@@ -185,6 +187,7 @@ public class JobTests : GameTest
         Assert.True(Active("DamageCamera") && !Active("MainCamera") && !Player.enabled);
         Duel(arrow => null);
         Assert.Equal(-10f, Survival.hunger);
+        Assert.Equal(0f, Find<VignetteAndChromaticAberration>("MainCamera").blur);
         Assert.Equal(100f, Bear.currentHealth);
         Assert.Equal(myEnum.Idle, Find<Bear>("Bear").bearEnum);
         Assert.True(Active("MainCamera") && Player.enabled && Active("HealthSlider"));
@@ -278,6 +281,8 @@ public class JobTests : GameTest
     [Fact]
     public void Items()
     {
+        GameObject apple = Host.Find("Apple");
+        Object.Instantiate(apple, new Vector3(2.2f, 0.25f, 3f), Quaternion.identity);
         Host.Find("Player").transform.position = new Vector3(3f, 1f, 1.5f);
         Tilt(50f);
         Press("take");
@@ -285,7 +290,7 @@ public class JobTests : GameTest
         Play("wait 0.6");
         Assert.Equal((70f, 55f, 100f), (Survival.hunger, Survival.thirst, Survival.stamina));
         Assert.Contains("sound: eat", Printed);
-        Assert.Null(Host.Find("Apple"));
+        Assert.True(apple == null && Active("Apple"));
     }
 
     [Fact]

@@ -147,6 +147,8 @@ namespace UnityEngine
             timers.RemoveAll(t => t.owner == owner && t.method == method);
         }
 
+        internal static bool Pending(MonoBehaviour owner, string method) => timers.Any(t => t.owner == owner && t.method == method);
+
         internal static bool Reached(float time) => Time.time >= time - 0.001f;
 
         internal static void Say(string line) => Console.WriteLine(line);

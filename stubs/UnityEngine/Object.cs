@@ -188,6 +188,8 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName) => Host.Cancel(this, methodName);
 
+        public bool IsInvoking(string methodName) => Host.Pending(this, methodName);
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Coroutine coroutine = new Coroutine(this, routine);

@@ -222,9 +222,10 @@ namespace UnityStandardAssets.Characters.FirstPerson
                     // later frame.
                     StartCoroutine(HIT_CLOSER(0f));
                 }
-                // A reload needs a spare magazine and an empty gun (below 1 round). The magazine
-                // is taken at once, and the 30 rounds arrive 3 s later through Invoke.
-                if (CnInputManager.GetButtonDown("reload") && ammoAssaultMagazine > 0f && ammoAssault < 1f)
+                // A reload needs a spare magazine, an empty gun (below 1 round) and no reload under
+                // way. The magazine is taken at once, and the 30 rounds arrive 3 s later through
+                // Invoke.
+                if (CnInputManager.GetButtonDown("reload") && ammoAssaultMagazine > 0f && ammoAssault < 1f && !IsInvoking("ADDED_ASSAULT_AMMO"))
                 {
                     ammoAssaultMagazine -= 1f;
                     assaultRifle.GetComponent<Animator>().SetTrigger("reload");
@@ -836,10 +837,12 @@ namespace UnityStandardAssets.Characters.FirstPerson
             }
             else
             {
-                // While walking and nearly still, only the weapon animator's run and walk flags
-                // are cleared. The hand animator is left as it was.
+                // While walking and nearly still, the run and walk flags of both animators are
+                // cleared.
                 if (GetComponent<CharacterController>().velocity.magnitude < 0.1f)
                 {
+                    handAnim.SetBool("run", false);
+                    handAnim.SetBool("walk", false);
                     weaponAnim.SetBool("run", false);
                     weaponAnim.SetBool("walk", false);
                 }
