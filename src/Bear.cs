@@ -215,7 +215,7 @@ public class Bear : MonoBehaviour {
         // early return skips all chase logic.
         if (myAnimal.dead)
         {
-            navMesh.speed = speed = 0;
+            navMesh.speed = speed = zeroSpeed;
             if (!bearDead)
             {
                 bearDead = true;
@@ -260,9 +260,9 @@ public class Bear : MonoBehaviour {
                 }
                 anim.SetBool("isWalking", true);
             }
-            else if (speed > 0)
+            else if (speed > zeroSpeed)
             {
-                speed = 0;
+                speed = zeroSpeed;
                 anim.SetBool("isWalking", false);
                 StartCoroutine(NEW_PATROL());
             }
@@ -287,7 +287,7 @@ public class Bear : MonoBehaviour {
             }
             else if (playerDistance < 4)
             {
-                speed = 0;
+                speed = zeroSpeed;
                 anim.SetBool("isWalking", false);
                 normalCam.SetActive(false);
                 takeDamageCam.SetActive(true);
@@ -329,7 +329,7 @@ public class Bear : MonoBehaviour {
         if (!attacked)
         {
             attacked = true;
-            speed = 0;
+            speed = zeroSpeed;
             anim.SetTrigger("isStanding");
             AudioManager.Instance.PlaySound(AudioManager.Instance.bearRoar, 1f);
             yield return new WaitForSeconds(6.2f);
