@@ -28,7 +28,7 @@ public class BuildSystemCampFire : MonoBehaviour
     public LayerMask layer;
     public GameObject faded;
     Transform mainObj;
-    bool takeBed;
+    bool takeCampfire;
     [HideInInspector]
     public float woodCount;
     campfire campfire;
@@ -36,7 +36,7 @@ public class BuildSystemCampFire : MonoBehaviour
     {
         interactPanel.SetActive(false);
         survival = FindObjectOfType<Survival>();
-        takeBed = true;
+        takeCampfire = true;
         campfirePanel.SetActive(false);
         hoursSlider.minValue = 1;
         hoursSlider.maxValue = 6;
@@ -55,10 +55,10 @@ public class BuildSystemCampFire : MonoBehaviour
         {
             fireText.text = string.Empty;
         }
-        if (Input.GetMouseButtonDown(3) && !takeBed && silikObje_Zemin.gameObject.activeInHierarchy)
+        if (Input.GetMouseButtonDown(3) && !takeCampfire && silikObje_Zemin.gameObject.activeInHierarchy)
         {
             silikObje_Zemin.gameObject.SetActive(false);
-            takeBed = true;
+            takeCampfire = true;
         }
         ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         if (Input.GetMouseButton(0) && Physics.Raycast(ray, out hit, 10f, layer))
@@ -83,7 +83,7 @@ public class BuildSystemCampFire : MonoBehaviour
     public void TAKE_CAMPFIRE_BTN()
     {
         Destroy(mainObj.gameObject);
-        takeBed = true;
+        takeCampfire = true;
         campfirePanel.SetActive(false);
         // Removing the fire returns the temperature to the weather value.
         survival.tempature = survival.weatherColdness;
@@ -157,12 +157,12 @@ public class BuildSystemCampFire : MonoBehaviour
     }
     public void SPAWN_CAMPFIRE_BTN()
     {
-        if (takeBed)
+        if (takeCampfire)
         {
             silikObje_Zemin = Instantiate(silikObje_Zemin, Duvarposition, Quaternion.Euler(0, 0, 0));
             
             silikObje_Zemin.gameObject.SetActive(true);
-            takeBed = false;
+            takeCampfire = false;
             interactPanel.SetActive(false);
 
         }
